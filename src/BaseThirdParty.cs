@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class BaseThirdParty : MonoBehaviour 
+{
+	public abstract void Init ();
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour beyond sPanel.
+/// </summary>
+public class PanelSkills : sPanel
+{
+}

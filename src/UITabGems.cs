@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour beyond sTab.
+/// </summary>
+public class UITabGems : sTab
+{
+}
