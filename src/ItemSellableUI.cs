@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using HelperSystem;
+using static HelperSystem;
 
 public class ItemSellableUI : FactoryInstance
 {

@@ -143,3 +143,22 @@ public class ItemStatValueAffix {
     public int min;
     public int max;
 }
+
+/// <summary>
+/// Stat infos by id, the ItemStat ids 0 to 30.
+/// </summary>
+public class ItemStatDatabase : MonoBehaviour {
+    [SerializeField] private ItemStatInfo[] stats;
+
+    /// <summary>
+    /// Returns the first info with this id, or null.
+    /// </summary>
+    public ItemStatInfo GetStat(int id) {
+        foreach (ItemStatInfo stat in stats) {
+            if (stat.id == id) {
+                return stat;
+            }
+        }
+        return null;
+    }
+}

@@ -1,4 +1,4 @@
-using Utils;
+using static Utils;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;

@@ -1,4 +1,4 @@
-using Utils;
+using static Utils;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;

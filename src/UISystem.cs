@@ -219,11 +219,6 @@ public class UISystem : SU_SingletonSystem<UISystem>
         {
             currentPanel.OnPhysicBackButtonDown();
         }
-
-        if(currentPanel != null && currentPopup == null)
-        {
-            currentPanel.OnPhysicBackButtonDown();
-        }
     }
 
     public static void OnUserPressPhysicButton()
@@ -334,7 +329,7 @@ public class UISystem : SU_SingletonSystem<UISystem>
             lookingForCallback = popup;
             popup.ForceClose();
 
-            if (popUpIndex != 0)
+            if (popupContinueList.Contains(popUpIndex))
             {
                 int aux = popupContinueList.IndexOf(popUpIndex);
                 // "--i, ++i" leaves i unchanged, so each pass removes at index aux. This drops the
@@ -349,6 +344,10 @@ public class UISystem : SU_SingletonSystem<UISystem>
                     // The new top of the stack becomes current. It is shown again only through
                     // _PopupCloseCallback.
                     currentPopup = popups[popupContinueList[popupContinueList.Count - 1]];
+                }
+                else
+                {
+                    currentPopup = null;
                 }
             }
             else

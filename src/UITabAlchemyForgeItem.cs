@@ -1,4 +1,4 @@
-using HelperSystem;
+using static HelperSystem;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -1,4 +1,4 @@
-using HelperSystem;
+using static HelperSystem;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,7 @@
+/// <summary>
+/// Base of the stored player profiles that ProfileFactory handles.
+/// </summary>
+[System.Serializable]
+public class UserProfile
+{
+}
