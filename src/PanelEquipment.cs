@@ -34,7 +34,7 @@ public class PanelEquipment : sPanel
         };
 
         // Template 1, item level 3, with three set extra properties.
-        builder.CreateItem().SetItemLevel(3).SetTemplateId(1).SetExtraProperties(properties);
+        builder.CreateItem().SetItemLevel(3).SetTemplateId(1).SetBaseProperties(new ItemPropertyValue[0]).SetExtraProperties(properties);
 
         Debug.Log(UISystem.ShowPopup<PopupEquipmentItemInfo>() == null);
 
