@@ -35,11 +35,11 @@ public class UITabSelectMap : sTab
         // For example, levelUnlock 20 gives 3 full maps plus map index 3, since 20 % 6 = 2.
         level /= 6;
 
-        // Beyond 7 full maps the list is capped at 7; exactly 7 takes the other branch, so a
-        // remainder there would read MapDatas[7].
+        // Beyond 7 full maps every one of the 8 maps is listed; exactly 7 takes the other branch,
+        // where a remainder reads MapDatas[7].
         if (level > 7)
         {
-            for (int i = 0; i < 7; i++)
+            for (int i = 0; i < 8; i++)
             {
                 mapUI = factory.GetInstance(root);
                 mapUI.Load(database.MapDatas[i]);

@@ -28,7 +28,7 @@ public class UnitCombatElement : UnitData
     {
         heroData.level = level;
         original = new HeroData();
-        original.CopyDataFrom(heroData);
+        ((HeroData)original).CopyDataFrom(heroData);
 
         unitSr.sprite = heroData.sprite;
         CopyDataFrom(heroData);

@@ -48,7 +48,6 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            IsVisible = true;
             if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
         }
 
