@@ -306,6 +306,10 @@ public class JobTests
         using (var s = new Session())
         {
             s.MainMenu();
+            Session.StrongHeroAndSureDrops();
+            s.Do("tap PanelMain OpenAdventure", "wait 2.5", "tap AdventureMapSelectUI OpenMapData", "tap MonsterSelectUI Fight");
+            s.WaitFor("Victory!");
+            s.Do("tap PopupCombatResult Close", "tap PopupCombat Close", "tap ShareContent ButtonTabMenu", "wait 2.5");
             s.Do("tap PanelMain OpenAdventure", "wait 2.5", "tap AdventureMapSelectUI OpenMapData");
             s.Do("back");
             Assert.Contains("mapName: Meadow", s.Screen);
