@@ -76,11 +76,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Abs(float f)
-        {
-            return Math.Abs(f);
-        }
-
         public static int Abs(int value)
         {
             return Math.Abs(value);
