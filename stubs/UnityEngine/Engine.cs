@@ -137,13 +137,6 @@ namespace UnityEngine
         internal static void Destroy(Object target)
         {
             if (ReferenceEquals(target, null) || target.destroyed) return;
-            var component = target as Component;
-            if (component != null && !(component is Transform))
-            {
-                DestroyComponent(component);
-                component.owner.components.Remove(component);
-                return;
-            }
             var root = target as GameObject;
             if (root == null) return;
             var subtree = new List<GameObject>();
@@ -183,8 +176,7 @@ namespace UnityEngine
 
         internal static Object Instantiate(Object original)
         {
-            var component = original as Component;
-            var source = component != null ? component.gameObject : (GameObject)original;
+            var source = (GameObject)original;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             var clone = CloneObject(source, map);
             clone.name = source.name + "(Clone)";
@@ -196,7 +188,7 @@ namespace UnityEngine
             var created = new List<GameObject>();
             Collect(clone, created);
             foreach (var obj in created) WakeUp(obj, obj.components);
-            return component != null ? map[component] : clone;
+            return clone;
         }
 
         static GameObject CloneObject(GameObject source, Dictionary<Object, Object> map)
@@ -266,7 +258,6 @@ namespace UnityEngine
                     continue;
                 }
                 co.resumeFrame = frameCount + 1;
-                co.waitingOn = current as Coroutine;
                 var seconds = current as WaitForSeconds;
                 co.resumeAt = seconds != null ? Time.time + seconds.seconds : 0f;
                 return;
@@ -302,7 +293,6 @@ namespace UnityEngine
             foreach (var co in coroutines.ToArray())
             {
                 if (co.done || frameCount < co.resumeFrame || Time.time + 1e-4f < co.resumeAt) continue;
-                if (co.waitingOn != null && !co.waitingOn.done) continue;
                 Advance(co);
             }
             coroutines.RemoveAll(c => c.done);
@@ -345,7 +335,6 @@ namespace UnityEngine
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal int resumeFrame;
         internal float resumeAt;
-        internal Coroutine waitingOn;
         internal bool done;
     }
 
