@@ -386,7 +386,10 @@ public class JobTests
             Assert.DoesNotContain("[sound] click", s.Do("wait 1"));
             Assert.Contains("[sound] theme (loop) (muted)", s.Do("tap SoundBG Toggle"));
             Assert.DoesNotContain("[sound] click", s.Do("tap SoundEffect Toggle", "tap SoundEffect PlaySoundEffect click"));
-            Assert.True(SoundSystem.soundEffects.isMute);
+            s.Restart();
+            s.Do("wait 8", "tap SoundBG PlayBackgroundSound theme", "tap SoundEffect PlaySoundEffect click");
+            Assert.Contains("[sound] theme (loop) (muted)", s.Screen);
+            Assert.DoesNotContain("[sound] click", s.Screen);
         }
     }
 }

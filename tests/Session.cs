@@ -20,13 +20,19 @@ public sealed class Session : IDisposable
         if (profile != null) prefs["__LOCAL__"] = JsonUtility.ToJson(profile);
         if (tutorialsDone) prefs["__Tutorial__"] = "{\"complete\":[1,2,3,4,5,6,7]}";
         File.WriteAllText(PrefsPath, prefs.ToString());
-        Restart();
+        Start();
     }
 
     /// <summary>
-    /// Quits and starts again on the same PlayerPrefs file.
+    /// Quits as the example quits and starts again on the same PlayerPrefs file.
     /// </summary>
     public void Restart()
+    {
+        host.Quit();
+        Start();
+    }
+
+    void Start()
     {
         Engine.Reset();
         SystemGenerator.isInitSystem = false;
