@@ -69,7 +69,7 @@ public class GameData
 
 	/// <summary>
 	/// Only ever rises. A lower or equal value is ignored, and a rise is saved to the profile at
-	/// once.
+	/// once and raised through onUnlockLevelChanged, which may have no listener yet.
 	/// </summary>
 	public int levelUnlock
 	{
@@ -81,6 +81,8 @@ public class GameData
 			{
 				ProfileSystem.localProfile.Profile.unlock = value;
 				ProfileSystem.localProfile.SaveProfile();
+				if (onUnlockLevelChanged != null)
+					onUnlockLevelChanged(value);
 			}
 		}
 	}

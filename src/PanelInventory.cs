@@ -12,7 +12,6 @@ public class PanelInventory : sPanelTab
     {
         base.Init();
         factory.Init();
-        ThirdPartySystem.Get<GoogleAnalytics>().LogScreen("Inventory");
 
     }
 
@@ -24,6 +23,7 @@ public class PanelInventory : sPanelTab
     {
         base.Open();
         shareContent.SetTitle("Inventory");
+        ThirdPartySystem.Get<GoogleAnalytics>().LogScreen("Inventory");
         ReloadInventory();
 
         UISystem.ShowPopup<PopupTutorial>().OpenTutorial(3);

@@ -147,10 +147,8 @@ public class PopupCombat : sPopup
                 maxCount++;
             }
         }
-        // The monster id is passed as LoadCombat's factor argument; the stored factor field is not
-        // used here.
         var monster = DatabaseSystem.Get<MonsterDatabase>().GetMonster(combatStack[currentIndex].monsterId);
-        LoadCombat(monster, combatStack[currentIndex].monsterId);
+        LoadCombat(monster, combatStack[currentIndex].factor);
         uiLoader.LoadRaidTime(currentIndex + 1, maxCount);
     }
 
@@ -171,7 +169,7 @@ public class PopupCombat : sPopup
         else
         {
             var monster = DatabaseSystem.Get<MonsterDatabase>().GetMonster(combatStack[currentIndex].monsterId);
-            LoadCombat(monster, combatStack[currentIndex].monsterId);
+            LoadCombat(monster, combatStack[currentIndex].factor);
             uiLoader.LoadRaidTime(currentIndex + 1, maxCount);
         }
     }
@@ -237,7 +235,7 @@ public class PopupCombat : sPopup
         hero.Reset();
         monster.Reset();
 
-        uiLoader.LoadRaidTime(curTime, maxTime);
+        uiLoader.LoadRaidTime(currentIndex + 1, maxCount);
 
         //start animation
         StartCoroutine(CombatRoutine(hero, monster));
@@ -352,7 +350,8 @@ public class PopupCombat : sPopup
 
     /// <summary>
     /// One attack: regen first (skipped on the bonus turn), then the attack animation, hit roll,
-    /// damage, and possibly one extra turn. The bonus turn passes true, so it cannot chain further.
+    /// damage, and possibly one extra turn while the defender lives. The bonus turn passes true,
+    /// so it cannot chain further.
     /// </summary>
     private IEnumerator UnitTurn(UnitCombatElement attacker, UnitCombatElement defender, CombatTextSide attackerSide, CombatTextSide defenderSide, bool isTurnDouble = false)
     {
@@ -417,7 +416,7 @@ public class PopupCombat : sPopup
         yield return Yielder.GetTimeYielder(waitTime);
 
 
-        if (!isTurnDouble && attacker.canTakeDoubleTurn())
+        if (!isTurnDouble && !defender.isDead && attacker.canTakeDoubleTurn())
         {
             yield return UnitTurn(attacker, defender, attackerSide, defenderSide, true);
         }

@@ -44,10 +44,8 @@ public class PopupHeroInformation : sPopup {
         BuildClass (hero);
         BuildBonus (hero, data.Inventory);
         BuildBasicStat (hero, data.Inventory);
-        // The offensive and defensive blocks receive baseHero, not the instance carrying the
-        // player's level.
-        BuildOffensiveStat (baseHero, data.Inventory);
-        BuildDefensiveStat (baseHero, data.Inventory);
+        BuildOffensiveStat (hero, data.Inventory);
+        BuildDefensiveStat (hero, data.Inventory);
     }
 
     private void BuildClass (HeroData hero) {

@@ -30,7 +30,8 @@ public class SU_SingletonSystem<T> : MonoBehaviour, ISystem where T : MonoBehavi
     static T instance;
 
     protected virtual void Awake() {
-        if (instance == null) {
+        // Instance may already hold this very object, found by the scene search before Awake.
+        if (instance == null || instance == this) {
             instance = GetComponent<T>();
             // StartSystem runs here only for scene-placed objects flagged initAtStart;
             // SystemGenerator calls it itself after instantiating.
@@ -52,8 +53,10 @@ public class SU_SingletonSystem<T> : MonoBehaviour, ISystem where T : MonoBehavi
     }
 
     protected virtual void OnDestroy() {
-        // Clears the static even when a rejected duplicate is destroyed, so Instance will search
-        // the scene again on next access.
-        instance = null;
+        // Only the live singleton clears the static, so Instance searches the scene again on next
+        // access; a rejected duplicate leaves it alone.
+        if (instance == this) {
+            instance = null;
+        }
     }
 }

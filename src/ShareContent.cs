@@ -21,8 +21,10 @@ public class ShareContent : MonoBehaviour {
     [SerializeField]
     private GameObject[] activeContents;
 
+    private GameData data;
+
     void Start () {
-        GameData data = GameSystem.gameData;
+        data = GameSystem.gameData;
 
         data.onExpChanged += Data_onExpChanged;
         data.onGemChanged += Data_onGemChanged;
@@ -36,6 +38,17 @@ public class ShareContent : MonoBehaviour {
         Data_onGemChanged (data.gem);
         Data_onGoldChanged (data.gold);
         Data_onLevelChanged (data.level);
+    }
+
+    // The game data outlives the header, so a destroyed header takes its handlers off.
+    void OnDestroy () {
+        if (data != null) {
+            data.onExpChanged -= Data_onExpChanged;
+            data.onGemChanged -= Data_onGemChanged;
+            data.onGoldChanged -= Data_onGoldChanged;
+            data.onLevelChanged -= Data_onLevelChanged;
+            data.onLevelUp -= Data_onLevelUp;
+        }
     }
 
     void Data_onLevelUp () {

@@ -29,17 +29,17 @@ public class SoundInstance : FactoryInstance
 		m_source.clip = clip;
 		m_source.volume = volume;
 		
+		// Any new clip cancels a pending one-shot timer, so the source is deactivated only after
+		// the latest one-shot has played, and never under a looping clip.
+		if (coroutine != null)
+		{
+			StopCoroutine(coroutine);
+			coroutine = null;
+		}
+		
 		switch (mode)
 		{
-		// A new one-shot cancels any pending timer, so the source is deactivated only after the
-		// latest clip has played.
 		case SoundPlayingMode.OneShot:
-			
-			if (coroutine != null)
-			{
-				StopCoroutine(coroutine);
-				coroutine = null;
-			}
 			
 			m_source.loop = false;
 			m_source.Play();

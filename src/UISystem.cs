@@ -108,6 +108,8 @@ public class UISystem : SU_SingletonSystem<UISystem>
             {
                 defaultIndexPanel--;
             }
+
+            panels.RemoveAt(aux);
         }
     }
 
@@ -327,7 +329,6 @@ public class UISystem : SU_SingletonSystem<UISystem>
             // This must be set before ForceClose. The base sPopup.ForceClose reports back
             // synchronously, and the callback is ignored unless it matches.
             lookingForCallback = popup;
-            popup.ForceClose();
 
             if (popupContinueList.Contains(popUpIndex))
             {
@@ -354,6 +355,10 @@ public class UISystem : SU_SingletonSystem<UISystem>
             {
                 currentPopup = null;
             }
+
+            // Closed after currentPopup moves on, so a synchronous callback shows the new top and
+            // not the popup being closed.
+            popup.ForceClose();
         }
     }
 

@@ -150,6 +150,14 @@ public class UITabAlchemyForgeItem : sTab
             else
             {
                 textBuilder.AppendLine("Item is already at max level");
+                // Nothing is left to pay for, so the previous item's buttons and costs go.
+                upgradeButton.gameObject.SetActive(false);
+                enhanceButton.gameObject.SetActive(false);
+                foreach (ItemRequirementIconUI requirementUI in itemRequirementUIs)
+                {
+                    requirementUI.SetActive(false);
+                }
+                alchemyCost.text = string.Empty;
             }
 
         }

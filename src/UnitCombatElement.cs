@@ -107,7 +107,7 @@ public class UnitCombatElement : UnitData
         reduceDamage = damage;
         damage = damage - unit.DamageReducePoint;
         damage = damage <= 0 ? -1 : damage;
-        reduceDamage = reduceDamage - damage;
+        reduceDamage = reduceDamage - (damage < 0 ? 0 : damage);
     }
 
     public void TakeDamage(int damage)

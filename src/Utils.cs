@@ -202,14 +202,14 @@ public class Utils
             {
                 float over = value - max;
                 // Example with min 0 and max 10: 13 gives 3 and -3 gives 7.
-                float remain = over - Mathf.Round(over / span) * span;
-                return remain;
+                float remain = over - Mathf.Floor(over / span) * span;
+                return min + remain;
             }
             else if (value < min)
             {
                 float delta = min - value;
-                float remain = delta - Mathf.Round(delta / span) * span;
-                return span - remain;
+                float remain = delta - Mathf.Floor(delta / span) * span;
+                return max - remain;
             }
             else
                 return value;

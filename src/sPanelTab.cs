@@ -57,8 +57,18 @@ public class sPanelTab : sPanel
             }
         }
 
+        if (tabSelects.Length > 0)
+        {
+            tabSelects[currentIndex].sprite = tabSelectOff;
+        }
+
         currentIndex = defaultIndex;
         tabs[currentIndex].Open();
+
+        if (tabSelects.Length > 0)
+        {
+            tabSelects[currentIndex].sprite = tabSelectOn;
+        }
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -269,6 +270,7 @@ public class JobTests
     {
         var profile = Profile(gold: 1000);
         profile.heroInventory.equipItems.Add(Session.Item(7, 9, 1, P(ItemStat.CRITICAL_RATE_POINT, 4)));
+        profile.heroInventory.equipItems.Add(Session.Item(7, 10, 7, P(ItemStat.CRITICAL_RATE_POINT, 70)));
         using (var s = new Session(profile))
         {
             s.MainMenu();
@@ -297,6 +299,13 @@ public class JobTests
             Assert.Equal(590, saved.gold);
             Assert.Equal(5, saved.heroInventory.miscItems.Find(m => m.TemplateId == 101).quantity);
             Assert.Contains("Grade : <color=yellow>2</color>", s.Screen);
+
+            s.Do("tap ItemAlchemyIconUI#2 OnClick");
+            Assert.Contains("Item is already at max level", s.Screen);
+            Assert.DoesNotContain("enhanceButton", s.Screen);
+            Assert.DoesNotContain("upgradeButton", s.Screen);
+            Assert.DoesNotContain("require:", s.Screen);
+            Assert.DoesNotContain("alchemyCost:", s.Screen);
         }
     }
 
@@ -354,11 +363,23 @@ public class JobTests
             var log = new List<string>();
             Application.logMessageReceivedThreaded += (message, stack, type) => log.Add(message);
             s.MainMenu();
+            s.Do("tap ShareContent ButtonTabEquipment", "wait 2.5", "tap PanelEquipment OpenHeroInformationPopup", "tap PopupHeroInformation Close");
+            Assert.Single(log, "[Analytics] screen Hero Information");
+            s.Do("tap ShareContent ButtonTabMenu", "wait 2.5");
             Session.StrongHeroAndSureDrops();
             s.Do("tap PanelMain OpenAdventure", "wait 2.5", "tap AdventureMapSelectUI OpenMapData", "tap MonsterSelectUI Fight");
             Assert.Contains("[Analytics] screen Main Menu", log);
             Assert.Contains("[Analytics] screen Adventure", log);
             Assert.Contains("[Analytics] event Combat / Start combat / Combat / 1", log);
+
+            // A header destroyed with its scene leaves the game data's events to the next one.
+            var data = GameSystem.gameData;
+            data.onExpChanged += value => { };
+            data.onLevelChanged += value => { };
+            data.onLevelUp += () => { };
+            Object.Destroy(Engine.Objects.First(o => o.name == "ShareContent"));
+            data.exp = 1000;
+            Assert.DoesNotContain(log, message => message.Contains("Level Up"));
         }
     }
 
@@ -380,10 +401,11 @@ public class JobTests
     {
         using (var s = new Session())
         {
-            s.Do("wait 8", "tap SoundBG PlayBackgroundSound theme", "tap SoundEffect PlaySoundEffect click");
+            s.Do("wait 8", "tap SoundEffect PlaySoundEffect click", "tap SoundBG PlayBackgroundSound theme", "tap SoundEffect PlaySoundEffect click");
             Assert.Contains("[sound] theme (loop)\n", s.Screen);
             Assert.Contains("[sound] click\n", s.Screen);
             Assert.DoesNotContain("[sound] click", s.Do("wait 1"));
+            Assert.Contains("[sound] theme (loop)\n", s.Screen);
             Assert.Contains("[sound] theme (loop) (muted)", s.Do("tap SoundBG Toggle"));
             Assert.DoesNotContain("[sound] click", s.Do("tap SoundEffect Toggle", "tap SoundEffect PlaySoundEffect click"));
             s.Restart();

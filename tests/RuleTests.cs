@@ -155,6 +155,10 @@ public class RuleTests
         Assert.Equal(300, Utils.Calculator.CalculateDamage(200, -1000));
         Assert.Equal(200, Utils.Calculator.CalculateDamage(200, 0));
 
+        Assert.Equal(6, Utils.Math.PingPong(16, 0, 10));
+        Assert.Equal(8, Utils.Math.PingPong(13, 5, 10));
+        Assert.Equal(7, Utils.Math.PingPong(-3, 0, 10));
+
         const int rolls = 20000;
         int sureHits = 0, hopelessHits = 0, capped = 0;
         for (int i = 0; i < rolls; i++)
@@ -244,7 +248,34 @@ public class RuleTests
             s.Do("tap PanelEquipment OpenHeroInformationPopup", "tap PopupHeroInformation Close");
             Assert.Contains("popups: \n", s.Screen);
             Assert.Contains("panels: PanelMain", s.Do("back", "wait 2.5"));
+
+            UISystem.UnregisterPanel(UISystem.GetPanel<PanelShop>());
+            Assert.Null(UISystem.GetPanel<PanelShop>());
         }
+    }
+
+    public class ProbeSystem : SU_SingletonSystem<ProbeSystem> { }
+
+    public class ProbeReader : MonoBehaviour
+    {
+        void Awake() { Assert.NotNull(ProbeSystem.Instance); }
+    }
+
+    [Fact]
+    public void ASingletonFoundBeforeItWakesStaysAndADuplicateLeavesItInPlace()
+    {
+        Engine.Reset();
+        var holder = new GameObject("Probe");
+        holder.SetActive(false);
+        holder.AddComponent<ProbeReader>();
+        var probe = holder.AddComponent<ProbeSystem>();
+        holder.SetActive(true);
+        Assert.Same(probe, ProbeSystem.Instance);
+
+        Assert.True(new GameObject("Copy").AddComponent<ProbeSystem>() == null);
+        Assert.True(new GameObject("Another").AddComponent<ProbeSystem>() == null);
+        Assert.Same(probe, ProbeSystem.Instance);
+        Engine.Reset();
     }
 
     [Fact]

@@ -86,9 +86,9 @@ namespace UnityEngine
             return value < min ? min : value > max ? max : value;
         }
 
-        public static float Round(float f)
+        public static float Floor(float f)
         {
-            return (float)Math.Round(f, MidpointRounding.ToEven);
+            return (float)Math.Floor(f);
         }
     }
 
