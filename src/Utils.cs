@@ -49,7 +49,7 @@ public class Utils
             return false;
         }
 
-        public static bool IsAttackHi2t(int alvl, int aar, int dlvl, int deva)
+        public static bool IsAttackHit2(int alvl, int aar, int dlvl, int deva)
         {
             // Example: aar 50, deva 50, equal levels gives 100*0.5*1 = 50. A roll above 50 hits.
             float result = 100f * aar / (aar + deva) * 2f * alvl / (alvl + dlvl);
