@@ -75,18 +75,13 @@ public class CombatUILoader : MonoBehaviour
         monsterCRITInfoText.text = string.Format("CRIT : {0}", monster.CriticalChance);
 
         var treasureChestDatabase = DatabaseSystem.Get<RewardDatabase>().Treasures;
-        TreasureChestData treasureChestData;
 
         var itemUIdb = DatabaseSystem.Get<ItemDatabase>();
-
-        ItemTemplate template;
-        ItemType type;
 
         Sprite itemIcon;
         Sprite itemGradeIcon;
         Sprite itemBorder;
         var originalData = monster.GetOriginalData() as MonsterData;
-        var heroOriginalData = hero.GetOriginalData() as HeroData;
         int index = 0;
 
         // Shows one placeholder chest icon per possible treasure, not the actual drop; itemUIs

@@ -66,7 +66,6 @@ public class GameInventory
 		switch (t.typeId)
 		{
 		case 1:
-			ItemEquipmentData check = item;
 			equipItems.Remove(item);
 			if (!ItemEquipmentData.isNull(weapon)) equipItems.Add(weapon);
 			weapon = item;
@@ -74,7 +73,6 @@ public class GameInventory
 			break;
 
 		case 2:
-			check = item;
 			equipItems.Remove(item);
 			if (!ItemEquipmentData.isNull(shield)) equipItems.Add(shield);
 			shield = item;
@@ -82,7 +80,6 @@ public class GameInventory
 			break;
 		
 		case 3:
-			check = item;
 			equipItems.Remove(item);
 			if (!ItemEquipmentData.isNull(head)) equipItems.Add(head);
 			head = item;
@@ -90,7 +87,6 @@ public class GameInventory
 			break;
 		
 		case 4:
-			check = item;
 			equipItems.Remove(item);
 			if (!ItemEquipmentData.isNull(armor)) equipItems.Add(armor);
 			armor = item;
@@ -98,7 +94,6 @@ public class GameInventory
 			break;
 		
 		case 5:
-			check = item;
 			equipItems.Remove(item);
 			if (!ItemEquipmentData.isNull(amulet)) equipItems.Add(amulet);
 			amulet = item;
@@ -108,7 +103,6 @@ public class GameInventory
 		// Rings fill rightRing first. Once rightRing is taken, every new ring replaces leftRing,
 		// so rightRing stays put until it is unloaded.
 		case 6:
-			check = item;
 			equipItems.Remove(item);
 			if (ItemEquipmentData.isNull(rightRing)) rightRing = item;
 			else
@@ -121,7 +115,6 @@ public class GameInventory
 			break;
 
 		case 7:
-			check = item;
 			equipItems.Remove(item);
 			if (!ItemEquipmentData.isNull(charm)) equipItems.Add(charm);
 			charm = item;

@@ -378,7 +378,7 @@ public class PopupCombat : sPopup
         if (!attacker.isAttackHit(defender))
         {
             defender.animator.Play(key_evade);
-            textManager.GetText(defenderSide).SetText("MISSED!", CombatTextType.Normal); ;
+            textManager.GetText(defenderSide).SetText("MISSED!", CombatTextType.Normal);
         }
         else
         {

@@ -57,7 +57,6 @@ public class PopupInventoryItemInfo : sPopup {
 
         ItemDatabase database = DatabaseSystem.Get<ItemDatabase> ();
         ItemTemplate template = database.templateDatabase.GetTemplate (data.TemplateId);
-        ItemStatDatabase statDatabase = database.statDatabase;
 
         itemNameTxt.text = template.baseName;
 

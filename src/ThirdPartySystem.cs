@@ -26,6 +26,6 @@ public class ThirdPartySystem : SU_SingletonSystem<ThirdPartySystem>
 			}
 		}
 
-		return (T)null;
+		return null;
 	}
 }

@@ -202,7 +202,7 @@ public class UITabAlchemyForgeItem : sTab
 
         if (CheckRequirement(requirement, iLevel))
         {
-            enhanceButton.interactable = true; ;
+            enhanceButton.interactable = true;
         }
         else
         {

@@ -39,7 +39,6 @@ public class UITabGoods : sTab
         itemFactory.ClearAll();
         var database = DatabaseSystem.Get<ItemDatabase>();
         var sellItems = database.itemShopDatabase.sellItems;
-        var itemTemplateDatabase = database.templateDatabase;
 
         foreach (var sellItem in sellItems)
         {
