@@ -279,19 +279,19 @@ public class UISystem : SU_SingletonSystem<UISystem>
     }
 
     /// <summary>
-    /// The flag is inverted: true hides the current panel and false shows it.
+    /// True hides the current panel and false shows it again.
     /// </summary>
-    private void _TemporaryActivePanel(bool active)
+    private void _TemporaryHidePanel(bool hide)
     {
         if (currentPanel != null)
         {
-            currentPanel.gameObject.SetActive(!active);
+            currentPanel.gameObject.SetActive(!hide);
         }
     }
 
-    public static void TemporaryHidePanel(bool active)
+    public static void TemporaryHidePanel(bool hide)
     {
-        SU_SingletonSystem<UISystem>.Instance._TemporaryActivePanel(active);
+        SU_SingletonSystem<UISystem>.Instance._TemporaryHidePanel(hide);
     }
 
     public static T ShowPopup<T>() where T : sPopup
