@@ -76,7 +76,7 @@ public class CombatUILoader : MonoBehaviour
 
         var treasureChestDatabase = DatabaseSystem.Get<RewardDatabase>().Treasures;
 
-        var itemUIdb = DatabaseSystem.Get<ItemDatabase>();
+        var itemDatabase = DatabaseSystem.Get<ItemDatabase>();
 
         Sprite itemIcon;
         Sprite itemGradeIcon;
@@ -90,8 +90,8 @@ public class CombatUILoader : MonoBehaviour
         {
             var chest = treasureChestDatabase.GetTreasureChest(treasureId);
             itemIcon = chest.chestPlaceHolderIcon;
-            itemBorder = itemUIdb.itemUIDatabase.GetRarity(0).border;
-            itemGradeIcon = itemUIdb.itemUIDatabase.GetGradeIcon(1);
+            itemBorder = itemDatabase.itemUIDatabase.GetRarity(0).border;
+            itemGradeIcon = itemDatabase.itemUIDatabase.GetGradeIcon(1);
             itemUIs[index++].Load(itemIcon, itemGradeIcon, itemBorder);
         }
 
